@@ -1,0 +1,29 @@
+using UnityEngine;
+
+[System.Serializable]
+public class KnifeDataList {
+    public KnifeData[] data;
+
+    /// <summary>
+    /// Stored in PlayerPrefs as JSON under the given key.
+    /// </summary>
+    public static void Save(KnifeDataList list, string prefsValue) {
+        PlayerPrefs.SetString(prefsValue, JsonUtility.ToJson(list));
+    }
+
+    public static KnifeDataList Load(string prefsValue) {
+        return JsonUtility.FromJson<KnifeDataList>(
+            PlayerPrefs.GetString(prefsValue)
+        );
+    }
+
+    /// <summary>
+    /// Returns null for an unknown ID.
+    /// </summary>
+    public KnifeData GetDataByID(int ID) {
+        foreach(KnifeData knifeData in data) {
+            if (knifeData.id == ID) return knifeData;
+        }
+        return null;
+    }
+}
