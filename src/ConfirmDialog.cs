@@ -50,7 +50,7 @@ public class ConfirmDialog : MonoBehaviour
     /// <summary>
     /// Also sets the message; the other overload keeps the previous text.
     /// </summary>
-    public void Show(string text, MethodContainter onClickYes, MethodContainter onClickNo)
+    public void Show(string text, MethodContainter onClickYes, MethodContainter onClickNo = null)
     {
         gameObject.SetActive(true);
         parent.SetActive(true);

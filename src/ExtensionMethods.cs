@@ -1,0 +1,4 @@
+// RandomSprite imports this namespace; nothing in it is called.
+namespace ExtensionMethods
+{
+}

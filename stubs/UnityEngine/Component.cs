@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine (UnityEngine): components, behaviours, Invoke and coroutines.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal bool didAwake, didEnable, didStart;
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        internal virtual bool Enabled => true;
+
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool en = true;
+        internal override bool Enabled => en;
+        public bool isActiveAndEnabled => en && gameObject.activeInHierarchy;
+
+        public bool enabled
+        {
+            get => en;
+            set
+            {
+                if (en == value) return;
+                en = value;
+                if (!didAwake) return;
+                if (value) PlayerLoop.WakeComp(this);
+                else PlayerLoop.Off(this);
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add((this, methodName, Time.time + time));
+        public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.b, this));
+        public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && i.n == methodName);
+        public bool IsInvoking(string methodName = null) => PlayerLoop.invokes.Exists(i => ReferenceEquals(i.b, this) && (methodName == null || i.n == methodName));
+
+        public Coroutine StartCoroutine(string methodName) => Run(methodName, (IEnumerator)PlayerLoop.Find(GetType(), methodName, 0).Invoke(this, null));
+        public Coroutine StartCoroutine(IEnumerator routine) => Run(null, routine);
+
+        Coroutine Run(string n, IEnumerator e)
+        {
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine { b = this, n = n, e = e };
+            PlayerLoop.routines.Add(c);
+            PlayerLoop.Step(c);
+            return c;
+        }
+
+        public void StopCoroutine(string methodName) => Stop(methodName);
+        public void StopAllCoroutines() => Stop(null);
+
+        void Stop(string n)
+        {
+            foreach (var c in PlayerLoop.routines.ToArray())
+                if (ReferenceEquals(c.b, this) && (n == null || c.n == n))
+                {
+                    c.done = true;
+                    PlayerLoop.routines.Remove(c);
+                }
+        }
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}
