@@ -284,8 +284,10 @@ public static class Scenes
         sel.damageField = Stat("Damage", -30);
         sel.speedField = Stat("Speed", -90);
         sel.penetrationField = Stat("Penetration", -150);
-        sel.upgradePriceField = Txt(Obj("UpgradePrice", stats.transform, -150, -230).transform, "Price", 0, 0, "");
-        sel.upgradeButton = Btn(stats.transform, "UpgradeButton", 150, -230, "Upgrade", km.LevelUp);
+        // The upgrade button sits in the price block, which hides at the knife's max level.
+        var upgrade = Obj("UpgradePrice", stats.transform, -150, -230).transform;
+        sel.upgradePriceField = Txt(upgrade, "Price", 0, 0, "");
+        sel.upgradeButton = Btn(upgrade, "UpgradeButton", 300, 0, "Upgrade", km.LevelUp);
         sel.upgradeEffect = Ps(stats.transform, "UpgradeEffect", 0, 170, true, false);
         var removeAds = Btn(menu.transform, "RemoveAds", -250, -800, "Remove ads", () => purchase.BuyNonConsumable("remove_ads"));
         var restore = Btn(menu.transform, "Restore", 250, -800, "Restore", purchase.RestorePurchases);

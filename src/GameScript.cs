@@ -78,6 +78,8 @@ public class GameScript : MonoBehaviour
     IEnumerator Throw(Knife knife)
     {
         yield return null;
+        // A knife released as the game pauses flies once it continues.
+        while (PauseMenu.paused) yield return null;
         knife.Throw();
     }
 

@@ -44,6 +44,7 @@ public class KnifeManager : MonoBehaviour {
                     level = knives[i].Level,
                     available = knives[i].Available
                 };
+                knives[i].KnifeData = list.data[i];
             }
             KnifeDataList.Save(list, "KnifeData");
         }

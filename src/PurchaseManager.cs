@@ -31,6 +31,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
 
     private static Button activeRemoveAdsButton;
     private static Button activeRestorePurchasesButton;
+    private static ConfirmDialog activeMessageDialog;
 
     // Start is called before the first frame update
     private void Start()
@@ -52,6 +53,8 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         activeRemoveAdsButton.gameObject.SetActive(!removed);
         activeRestorePurchasesButton = restorePurchasesButton;
         activeRestorePurchasesButton.gameObject.SetActive(false);
+        // The dialog too: store callbacks reach the listener of the first instance.
+        activeMessageDialog = messageDialog;
 
         // A later instance skips initialisation because the static controller is already set.
         if (m_StoreController == null)
@@ -223,7 +226,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         }
         catch (IAPSecurityException) {
             Debug.Log("Invalid receipt, not unlocking content");
-            messageDialog.Show("Purchase validation failed!", null, null);
+            activeMessageDialog.Show("Purchase validation failed!", null, null);
             validPurchase = false;
         }
 
@@ -239,7 +242,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
 
                 // CheckRemovedAds below rewrites this flag from the receipt.
                 PlayerPrefs.SetInt("removed_ads", 1);
-                messageDialog.Show("Ads are removed!", null, null);
+                activeMessageDialog.Show("Ads are removed!", null, null);
                 CheckRemovedAds();
 
             }
@@ -263,6 +266,6 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
 
         // Shown for every failure reason, including a user cancel.
-        messageDialog.Show("Purchase failed!", null, null);
+        activeMessageDialog.Show("Purchase failed!", null, null);
     }
 }
