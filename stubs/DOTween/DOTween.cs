@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InBounce, OutBounce }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
     public delegate void TweenCallback();
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
@@ -158,11 +158,6 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             return Add(null, () => V(getter()), v => setter(V3(v)), V(endValue), duration);
-        }
-
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return Add(null, () => new V4(getter(), 0, 0, 0), v => setter(v.X), new V4(endValue, 0, 0, 0), duration);
         }
 
         public static void Step(float deltaTime)

@@ -15,7 +15,7 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdSize
     {

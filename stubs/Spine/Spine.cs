@@ -51,7 +51,6 @@ namespace Spine.Unity
 
         public string AnimationName
         {
-            get { return AnimationState.GetCurrent(0)?.Animation?.name; }
             set { AnimationState.tracks[0] = new TrackEntry { Animation = skeleton.data.FindAnimation(value) }; }
         }
     }

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationPlayMode { Stop = 0, Queue = 1, Mix = 2 }
+    public enum AnimationPlayMode { Stop = 0 }
 
     public class AnimationClip : Object
     {
@@ -28,20 +28,17 @@ namespace UnityEngine
         public bool playAutomatically = true;
         [SerializeField] List<AnimationState> states = new List<AnimationState>();
         [NonSerialized] public List<string> played = new List<string>();
-        string current;
 
         void OnEnable()
         {
             if (playAutomatically && clip != null) Play();
         }
 
-        public bool isPlaying => current != null;
-        public bool IsPlaying(string name) => current != null && current == name;
         public bool Play() => clip != null && Play(clip.name);
         // Names without a clip are played too, so a built scene needs no clips to record them.
         public bool Play(string animation)
         {
-            played.Add(current = animation);
+            played.Add(animation);
             return true;
         }
         public bool Play(string animation, PlayMode mode) => Play(animation);
@@ -51,7 +48,7 @@ namespace UnityEngine
             Play(animation);
             return states.Find(s => s.name == animation);
         }
-        public void Stop() { current = null; }
+        public void Stop() { }
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);

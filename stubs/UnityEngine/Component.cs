@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): components, behaviours, Invoke and coroutines.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -10,22 +9,16 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         internal virtual bool Enabled => true;
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
     {
         internal bool en = true;
         internal override bool Enabled => en;
-        public bool isActiveAndEnabled => en && gameObject.activeInHierarchy;
 
         public bool enabled
         {
@@ -46,7 +39,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add((this, methodName, Time.time + time));
         public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.b, this));
         public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && i.n == methodName);
-        public bool IsInvoking(string methodName = null) => PlayerLoop.invokes.Exists(i => ReferenceEquals(i.b, this) && (methodName == null || i.n == methodName));
 
         public Coroutine StartCoroutine(string methodName) => Run(methodName, (IEnumerator)PlayerLoop.Find(GetType(), methodName, 0).Invoke(this, null));
         public Coroutine StartCoroutine(IEnumerator routine) => Run(null, routine);

@@ -18,7 +18,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message) => Console.Out.WriteLine(message);
         public static void LogError(object message) => Console.Out.WriteLine(message);
     }
 
@@ -32,7 +31,7 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier => "0f5d3c1e9a7b4e2d8c6a1b3f5e7d9c0a";
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
@@ -42,7 +41,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
+        Return = 13, Escape = 27, Space = 32,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
@@ -52,7 +51,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => keys.Add(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
     }
 
     public class Camera : Behaviour
@@ -120,10 +118,8 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => D.i.ContainsKey(key) || D.f.ContainsKey(key) || D.s.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => D.i.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => D.f.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => D.s.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(D.i, key, value);
-        public static void SetFloat(string key, float value) => Set(D.f, key, value);
         public static void SetString(string key, string value) => Set(D.s, key, value);
 
         public static void DeleteKey(string key)

@@ -71,17 +71,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy) return default;
-            var c = GetComponent<T>();
-            foreach (var k in transform.kids)
-                if (c == null) c = k.gameObject.GetComponentInChildren<T>();
-            return c;
-        }
 
         public bool CompareTag(string tag) => this.tag == tag;
 
@@ -90,20 +80,6 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             foreach (var c in comps.ToArray())
                 if (!c.destroyed && !PlayerLoop.Send(c, methodName, value, value != null)) PlayerLoop.Send(c, methodName, value, value == null);
-        }
-
-        public static GameObject Find(string name)
-        {
-            var p = name.Split('/');
-            foreach (var g in PlayerLoop.objects)
-            {
-                if (!g.activeInHierarchy) continue;
-                var t = g.transform;
-                int i = p.Length - 1;
-                for (; i >= 0 && !(t is null) && p[i] == t.name; i--) t = t.par;
-                if (i < 0 || i == 0 && p[0] == "" && t is null) return g;
-            }
-            return null;
         }
     }
 }

@@ -9,12 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int next;
-        readonly int id = ++next;
         internal bool destroyed;
         public virtual string name { get; set; }
-
-        public int GetInstanceID() => id;
 
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public static bool operator ==(Object a, Object b)

@@ -17,13 +17,11 @@ namespace UnityEngine
         {
             readonly ParticleSystem p;
             internal MainModule(ParticleSystem p) { this.p = p; }
-            public float duration { get => p.duration; set => p.duration = value; }
-            public bool loop { get => p.loop; set => p.loop = value; }
-            public float startDelay { get => p.startDelay; set => p.startDelay = value; }
-            public bool startSize3D { get => p.startSize3D; set => p.startSize3D = value; }
+            public bool loop { set => p.loop = value; }
+            public float startDelay { set => p.startDelay = value; }
+            public bool startSize3D { set => p.startSize3D = value; }
             public float startSizeX { get => p.startSizeX; set => p.startSizeX = value; }
-            public float startSizeY { get => p.startSizeY; set => p.startSizeY = value; }
-            public bool playOnAwake { get => p.playOnAwake; set => p.playOnAwake = value; }
+            public float startSizeY { set => p.startSizeY = value; }
         }
 
         void OnEnable()

@@ -34,10 +34,9 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         [SerializeField] Material m_Material;
         bool instanced;
-        public Material sharedMaterial { get => m_Material; set { m_Material = value; instanced = false; } }
+        public Material sharedMaterial { set { m_Material = value; instanced = false; } }
         // Like Unity, the first read makes this renderer its own copy of the shared material.
         public Material material
         {
@@ -47,7 +46,6 @@ namespace UnityEngine
                 instanced = true;
                 return m_Material;
             }
-            set { m_Material = value; instanced = true; }
         }
         public Bounds bounds
         {
@@ -62,15 +60,12 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
         public Vector2 size = Vector2.one;
     }
 
     public class LineRenderer : Renderer
     {
         [SerializeField] Vector3[] m_Positions = new Vector3[2];
-        public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, value); }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) => m_Positions[index];
     }
 }

@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): transforms, world values from the parent chain.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform par;
         internal List<Transform> kids = new List<Transform>();
@@ -48,11 +47,10 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => par is null ? localScale : Vector3.Scale(par.lossyScale, localScale);
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
@@ -74,14 +72,6 @@ namespace UnityEngine
         public int childCount => kids.Count;
         public Transform GetChild(int index) => kids[index];
 
-        public Transform Find(string n)
-        {
-            var t = this;
-            foreach (var p in n.Split('/'))
-                if ((t = t.kids.Find(k => k.name == p)) is null) return null;
-            return t;
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             var v = localRotation * Vector3.Scale(localScale, p) + localPosition;
@@ -96,8 +86,6 @@ namespace UnityEngine
 
         static float D(float a, float b) => b == 0 ? 0 : a / b;
         static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(D(a.x, b.x), D(a.y, b.y), D(a.z, b.z));
-
-        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
     }
 
     public class RectTransform : Transform
