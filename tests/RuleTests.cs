@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
@@ -19,15 +18,6 @@ public class RuleTests
     {
         SceneManager.LoadScene(0);
         Commands.Wait(1);
-    }
-
-    static string Log(Action act)
-    {
-        var old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { act(); } finally { Console.SetOut(old); }
-        return w.ToString();
     }
 
     // The store controller is static and keeps its first listener and receipts: dropping it lets the
@@ -90,7 +80,7 @@ public class RuleTests
         CoinManager.Transact(100);
         World.Run("click Canvas/Menu/Shop/1");
         Assert.Equal("50", World.Get<Text>("Canvas/Dialogs/Buy/Cost").text);
-        string log = Log(() => World.Run("click Canvas/Dialogs/Buy/BuyButton"));
+        string log = World.Log(() => World.Run("click Canvas/Dialogs/Buy/BuyButton"));
         Assert.Contains("Analytics event buy_any_weapon", log);
         Assert.Contains("Analytics event buy_weapon {id: 1}", log);
         Assert.Null(Commands.Find("Canvas/Dialogs"));
@@ -111,8 +101,6 @@ public class RuleTests
     public void KnifeDataIsSavedAndRestoredOnTheNextLoad()
     {
         World.Load(0);
-        // A first run does not bind the knives to the list it saves, so this starts from a second load.
-        Reload();
         var km = KnifeManager.activeManager;
         CoinManager.Transact(50);
         km.Buy(1);
