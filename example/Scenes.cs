@@ -232,7 +232,7 @@ public static class Scenes
         ((RectTransform)canvas).sizeDelta = new Vector2(1080, 1920);
         var menu = Obj("Menu", canvas);
         ((RectTransform)menu.transform).sizeDelta = new Vector2(1080, 1920);
-        menu.AddComponent<AdaptToBanner>();
+        menu.AddComponent<AdaptToBanner>().relativeScreenHeight = 1920;
         var rs = Img(menu.transform, "Background", 0, 0, "bg").gameObject.AddComponent<RandomSprite>();
         rs.sprites = new[] { Spr("bg_graveyard"), Spr("bg_street"), Spr("bg_forest") };
         Txt(menu.transform, "Title", 0, 650, "Zombie Knives", 80);

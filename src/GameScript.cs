@@ -46,6 +46,8 @@ public class GameScript : MonoBehaviour
     {
         if (isGameOver)
         {
+            // The interstitial belongs to the game over, not to the start screen that follows.
+            EndGameAdMobManager.activeManager.show = false;
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         }
         else if (!started)

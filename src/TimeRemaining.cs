@@ -64,6 +64,7 @@ public class TimeRemaining : MonoBehaviour {
 	void Update () {
 		if (ticking)
 		{
+			timer -= Time.deltaTime;
 			if (timer <= 0)
 			{
 				// Carry the overshoot so ticks stay one second apart, e.g. timer -0.02 becomes
@@ -71,8 +72,6 @@ public class TimeRemaining : MonoBehaviour {
 				timer = 1 + timer;
 				Tick();
 			}
-			else
-				timer -= Time.deltaTime;
 		}
 	}
 

@@ -90,7 +90,8 @@ public class Zombie : MonoBehaviour
 
     private void HitTarget_OnDeath(HitTarget hitTarget, HitTargetPart part, int damage)
     {
-        aliveZombies.Remove(this);
+        // HitTarget raises OnDeath on every hit at or below zero; only the first one counts.
+        if (!aliveZombies.Remove(this)) return;
         HitPart(part, true);
         spawner.level.IncreaseProgress();
         if (Random.Range(0, 100) < dropChance)

@@ -106,6 +106,7 @@ public class JobTests
             health[i] = Health(z);
             if (i == 0)
             {
+                World.Run("wait 0.1");
                 float scale = z.transform.localScale.x;
                 Assert.True(scale < 0.8f);
                 World.Run("wait 1");
@@ -275,9 +276,9 @@ public class JobTests
     [Fact]
     public void Gift()
     {
-        World.Load(0, 1.5f);
+        World.Load(0);
         var gift = World.Get<Gift>("Canvas/Menu/Gift");
-        Assert.Equal("Ready!", Text("Canvas/Menu/Gift/Rest"));
+        Assert.True(World.Until(() => Text("Canvas/Menu/Gift/Rest") == "Ready!"));
         World.Find("Canvas/Menu/Gift/Shine");
         Assert.Equal("Pulsing", World.Get<Animation>("Canvas/Menu/Gift").played.Last());
         gift.rewardAdsUsing = false;
@@ -304,18 +305,16 @@ public class JobTests
     [Fact]
     public void Ads()
     {
-        string log = World.Log(() => World.Load(0));
+        string log = World.Log(() => World.Load(0, 2.5f));
         var ads = EndGameAdMobManager.activeManager;
         Assert.Contains("Smart banner heigth (post-load): 168", log);
-        // The bottom edge of the full-screen menu goes up by the default 40 px (no banner height before a load).
-        Assert.Equal(-960 + 40, ((RectTransform)World.Find("Canvas/Menu").transform).offsetMin.y);
         Assert.Contains("Banner is destroyed", World.Log(() => World.Run("click SwipeArea")));
         World.Run("scene 0", "wait 0.1");
         Assert.Same(ads, Object.FindObjectsOfType<EndGameAdMobManager>().Single());
-        Assert.True(ads.rewardBasedVideo.IsLoaded());
+        Assert.True(World.Until(() => ads.rewardBasedVideo.IsLoaded()));
 
         World.AdsDue();
-        log = World.Log(() => { ads.GameOver(); ads.GameOver(); });
+        log = World.Log(() => { ads.GameOver(); ads.GameOver(); Commands.Wait(2.1f); });
         Assert.Single(Regex.Matches(log, "Interstitial ad is opened"));
         Assert.Contains("Interstitial ad is loaded", log);
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -271,14 +272,14 @@ public class RuleTests
     [Fact]
     public void GiftIsReadyOnlyWithALoadedVideoUnlessAdsAreOff()
     {
-        World.Load(0, 1.5f);
+        World.Load(0);
         var gift = World.Get<Gift>("Canvas/Menu/Gift");
         var rest = World.Get<Text>("Canvas/Menu/Gift/Rest");
         var ads = EndGameAdMobManager.activeManager;
         var video = ads.rewardBasedVideo;
         try
         {
-            Assert.Equal("Ready!", rest.text);
+            Assert.True(World.Until(() => rest.text == "Ready!"));
             video.Destroy();
             gift.CheckReadyState();
             Assert.Equal("Wait...", rest.text);
@@ -292,7 +293,7 @@ public class RuleTests
             gift.CheckReadyState();
             Assert.Equal("Wait...", rest.text);
             ads.HandleRewardBasedVideoFailedToLoad(video, new AdFailedToLoadEventArgs { Message = "offline" });
-            Commands.Wait(3.2f);
+            Commands.Wait(5.2f);
             Assert.True(video.IsLoaded());
             Assert.Equal("Ready!", rest.text);
         }
@@ -321,7 +322,83 @@ public class RuleTests
         PlayerPrefs.SetString("Gift", DateTime.Now.AddSeconds(-5).ToString());
         Reload();
         Assert.Equal(TimeRemaining.RemainingState.Idle, World.Get<TimeRemaining>("Canvas/Menu/Gift").state);
-        Assert.Equal("Ready!", World.Get<Text>("Canvas/Menu/Gift/Rest").text);
+        Assert.True(World.Until(() => World.Get<Text>("Canvas/Menu/Gift/Rest").text == "Ready!"));
+    }
+
+    [Fact]
+    public void CountdownEndsWithinAFrameOfItsTime()
+    {
+        World.Load(0);
+        var timer = World.Get<TimeRemaining>("Canvas/Menu/Gift");
+        timer.StartTimer();
+        float start = Time.time;
+        Assert.True(World.Until(() => timer.state == TimeRemaining.RemainingState.Idle, 62));
+        Assert.InRange(Time.time - start, 60 - Commands.Step, 60 + Commands.Step);
+    }
+
+    [Fact]
+    public void FirstStartShowsTheGiftWaitingUntilItsVideoIsIn()
+    {
+        string shown = World.Start("wait 1.5", "show Canvas/Menu/Gift/Rest", "wait 5", "show Canvas/Menu/Gift/Rest",
+            "click Canvas/Menu/Gift", "click Canvas/Dialogs/Confirm/Yes", "wait 0.5", "show Canvas/Menu/Coins");
+        Assert.Matches("Rest .*\"Wait\\.\\.\\.\"[\\s\\S]*Rest .*\"Ready!\"[\\s\\S]*Coins .*\"50\"", shown);
+    }
+
+    [Fact]
+    public void MenuRisesByTheBannerHeightInCanvasUnits()
+    {
+        World.Load(0, Commands.Step);
+        Assert.Equal(-960 + 168, ((RectTransform)World.Find("Canvas/Menu").transform).offsetMin.y);
+    }
+
+    [Fact]
+    public void InterstitialComesAtAGameOverOnly()
+    {
+        var game = World.Play();
+        Commands.Wait(2);
+        World.AdsDue();
+        game.GameOver();
+        Assert.Single(Regex.Matches(World.Log(() => Commands.Wait(2)), "Interstitial ad is opened"));
+        World.Run("click SwipeArea");
+        World.AdsDue();
+        Assert.DoesNotContain("Interstitial ad is opened", World.Log(() => Commands.Wait(120)));
+    }
+
+    [Fact]
+    public void ZombieHitInItsSpawnFrameDiesIsCountedAndGoes()
+    {
+        var game = World.Play();
+        var wave = game.waves[0];
+        wave.spawnRadius = new Vector2(0, 0);
+        game.Slide(Vector3.up);
+        var knife = Object.FindObjectsOfType<Knife>().Single();
+        Commands.Wait(0.1f);
+        game.level.objective = 1;
+        // The thrown knife waits where the next zombie spawns, with damage that kills it.
+        knife.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+        knife.transform.position = new Vector3(0, wave.transform.position.y);
+        knife.Damage = 100;
+        Assert.True(World.Until(() => Object.FindObjectsOfType<Zombie>().Length > 0, 5));
+        var zombie = Object.FindObjectsOfType<Zombie>().Single();
+        Assert.Empty(Zombie.aliveZombies);
+        Assert.Equal("Wave 2", World.Get<Text>("Canvas/HUD/WaveLabel").text);
+        Commands.Wait(2.1f);
+        Assert.True(zombie == null);
+    }
+
+    [Fact]
+    public void TwoHitsInOneStepCountOneKillAndRollOneDrop()
+    {
+        var game = World.Play();
+        game.level.objective = 2;
+        var zombie = World.Zombie(0, 1);
+        zombie.dropChance = 100;
+        Commands.Wait(0.1f);
+        var body = zombie.GetComponent<HitTarget>().FindPart("Body");
+        body.Hit(100);
+        body.Hit(100);
+        Assert.Equal("Wave 1", World.Get<Text>("Canvas/HUD/WaveLabel").text);
+        Assert.Equal(1, DropManager.current.boosts.Sum(b => b.count));
     }
 
     [Theory]

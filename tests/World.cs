@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -31,6 +32,21 @@ static class World
         Load(0);
         Run("click SwipeArea");
         return Get<GameScript>("Hand");
+    }
+
+    // Runs the start in a process of its own, a first start on fresh PlayerPrefs, and returns what it printed.
+    public static string Start(params string[] lines)
+    {
+        File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json"));
+        var info = new ProcessStartInfo("dotnet", typeof(Commands).Assembly.Location) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        using (var start = Process.Start(info))
+        {
+            start.StandardInput.WriteLine(string.Join("\n", lines));
+            start.StandardInput.Close();
+            string output = start.StandardOutput.ReadToEnd();
+            start.WaitForExit();
+            return output;
+        }
     }
 
     public static void Run(params string[] lines)

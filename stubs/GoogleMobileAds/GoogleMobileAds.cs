@@ -1,5 +1,7 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): no network; loads succeed at once, shows raise the ad's events.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): no network; a load succeeds about two seconds after its request, on
+// the frame loop, and shows raise the ad's events.
 using System;
+using System.Collections.Generic;
 
 #pragma warning disable 67
 namespace GoogleMobileAds.Api
@@ -42,15 +44,29 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         protected bool loaded;
+        // Loads on their way, with the time each comes in.
+        static List<(AdBase ad, float t)> loading = new List<(AdBase, float)>();
 
         public bool IsLoaded() { return loaded; }
 
-        public void Destroy() { loaded = false; }
-
-        protected void Load()
+        public void Destroy()
         {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            loaded = false;
+            loading.RemoveAll(l => l.ad == this);
+        }
+
+        protected void Load() { loading.Add((this, UnityEngine.Time.time + 2)); }
+
+        internal static void Step()
+        {
+            for (int i = 0; i < loading.Count; i++)
+                if (loading[i].t <= UnityEngine.Time.time)
+                {
+                    var ad = loading[i].ad;
+                    loading.RemoveAt(i--);
+                    ad.loaded = true;
+                    ad.OnAdLoaded?.Invoke(ad, EventArgs.Empty);
+                }
         }
 
         protected void Open()
@@ -102,7 +118,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) { Load(); }
 
-        // A smart banner on a 1920 px high screen.
-        public float GetHeightInPixels() { return loaded ? 168 : 0; }
+        // A smart banner on a 1920 px high screen: its size gives the height, loaded or not.
+        public float GetHeightInPixels() { return 168; }
     }
 }

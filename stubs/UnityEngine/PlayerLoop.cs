@@ -26,12 +26,7 @@ namespace UnityEngine
                 Time.deltaTime = deltaTime;
                 Time.time += deltaTime;
                 Time.frameCount++;
-                foreach (var c in comps.ToArray())
-                    if (!c.didStart && c.didAwake && Live(c))
-                    {
-                        c.didStart = true;
-                        Send(c, "Start");
-                    }
+                StartNew();
                 foreach (var c in comps.ToArray())
                     if (c.didStart && Live(c)) Send(c, "Update");
                 foreach (var i in invokes.Where(i => i.t <= Time.time + eps).OrderBy(i => i.t).ToList())
@@ -39,6 +34,9 @@ namespace UnityEngine
                 foreach (var c in routines.ToArray())
                     if (!c.done && c.f < Time.frameCount && c.t <= Time.time + eps && (c.w == null || c.w.done)) Step(c);
                 DG.Tweening.DOTween.Step(deltaTime);
+                GoogleMobileAds.Api.AdBase.Step();
+                // As in the engine, a script made earlier in the frame starts before the physics step can reach it.
+                StartNew();
                 Physics2D.Step(deltaTime);
                 for (int i = 0; i < destroys.Count; i++)
                     if (destroys[i].t <= Time.time + eps)
@@ -59,6 +57,16 @@ namespace UnityEngine
                 inFrame = false;
                 Input.keys.Clear();
             }
+        }
+
+        static void StartNew()
+        {
+            foreach (var c in comps.ToArray())
+                if (!c.didStart && c.didAwake && Live(c))
+                {
+                    c.didStart = true;
+                    Send(c, "Start");
+                }
         }
 
         static bool Live(Component c) => !c.destroyed && c.Enabled && c.gameObject.activeInHierarchy;
