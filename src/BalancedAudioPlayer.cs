@@ -24,6 +24,7 @@ public class BalancedAudioPlayer : MonoBehaviour
 
     void Start()
     {
+        delay = Random.Range(delayInterval.x, delayInterval.y);
     }
 
     // Update is called once per frame

@@ -23,14 +23,14 @@ public class Bomb : MonoBehaviour
     void Start()
     {
         audio = GetComponent<AudioSource>();
-        bombBoost = DropManager.current.GetBoostByName("Bomb");
+        bombBoost = DropManager.current.GetBoostByName(boostName);
 
         if (bombBoost != null)
         {
             print("Bomb exists");
         }
 
-        // A boost named "Bomb" must exist in DropManager.
+        // A boost named boostName must exist in DropManager.
         bombBoost.OnActivate += BombBoost_OnFinish;
     }
 

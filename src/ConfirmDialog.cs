@@ -41,7 +41,7 @@ public class ConfirmDialog : MonoBehaviour
     public void Click(bool yes)
     {
         if (yes && OnResultYes != null) OnResultYes();
-        else if (OnResultNo != null) OnResultNo();
+        else if (!yes && OnResultNo != null) OnResultNo();
         // The dialog closes after the callback has run.
         gameObject.SetActive(false);
         parent.SetActive(false);

@@ -88,6 +88,7 @@ public class GameScript : MonoBehaviour
     public void ProcessHit(Rigidbody2D knife, Rigidbody2D target, HitTargetPart part)
     {
         Combo.combo.Initiate();
+        if (part == null) return;
         // The knife halves its damage after this call, so Damage is what the part was hit with.
         DamageViewEffect.SpawnFromTemplate((int)(knife.GetComponent<Knife>().Damage * part.multiplier), 1f, part.main.splashColor)
             .transform.position = Camera.main.WorldToScreenPoint(knife.transform.position);

@@ -245,9 +245,7 @@ public class Knife : MonoBehaviour {
         }
         else if (col.gameObject.tag == "fruit" && Penetration > 0) {
             HitTargetPart part = col.GetComponent<HitTargetPart>();
-            // part.main is read before the null check below, so a fruit-tagged collider without a
-            // HitTargetPart throws here.
-            TriggeredObject trigger = FindTrigger(part.main);
+            TriggeredObject trigger = part != null ? FindTrigger(part.main) : null;
             if (trigger == null) {
                 if (part != null) {
                     part.Hit(Damage);
@@ -278,7 +276,7 @@ public class Knife : MonoBehaviour {
     void OnTriggerExit2D(Collider2D col) {
         if (col.gameObject.CompareTag("fruit")) {
             HitTargetPart part = col.GetComponent<HitTargetPart>();
-            TriggeredObject trigger = FindTrigger(part.main);
+            TriggeredObject trigger = part != null ? FindTrigger(part.main) : null;
             if (trigger != null) {
                 // The entry is dropped when its last overlapping collider exits, so the same
                 // target can be damaged again on a later pass.

@@ -26,9 +26,9 @@ public class KnifeManager : MonoBehaviour {
         {
             list = KnifeDataList.Load("KnifeData");
             for (int i = 0; i < list.data.Length; i++) {
-                // A saved ID with no matching knife makes GetKnifeByID return null, and this
-                // throws.
-                GetKnifeByID(list.data[i].id).KnifeData = list.data[i];
+                // A saved ID with no matching knife is skipped.
+                Knife knife = GetKnifeByID(list.data[i].id);
+                if (knife != null) knife.KnifeData = list.data[i];
                 print("initialize knife " + i);
             }
         }
@@ -113,7 +113,7 @@ public class KnifeManager : MonoBehaviour {
 
     public void LevelUp() {
         int knifeID = this.GetSelectedKnifeID();
-        // Charges the upgrade cost even when the knife is already at max level.
+        if (knives[knifeID].Level >= knives[knifeID].maxLevel) return;
         CoinManager.Transact(-knives[knifeID].UpgradeCost);
         LevelUp(knifeID);
         selector.UpgradeAnimation();

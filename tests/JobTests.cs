@@ -90,6 +90,18 @@ public class JobTests
         Assert.True(knife.GetComponent<Rigidbody2D>().isKinematic);
         Assert.Equal("Combo x2", Text("Canvas/HUD/ComboHint"));
         Assert.Equal(new[] { "-100", "-25" }, Object.FindObjectsOfType<DamageViewEffect>().Select(d => d.text.text));
+
+        // A fruit with no hit part takes a penetration and no damage number.
+        var crate = new GameObject("Crate");
+        crate.AddComponent<BoxCollider2D>().isTrigger = true;
+        crate.tag = "fruit";
+        World.Run("wait 1", "drag 540 190 540 600", "wait 0.1");
+        knife = Knives().Single(k => k.Mode != KnifeMode.Stuck);
+        string log = World.Log(() => World.Until(() => knife.transform.position.y > 1, 1));
+        Assert.DoesNotContain("Exception", log);
+        Assert.Equal(1, knife.Penetration);
+        Assert.Equal(25, knife.Damage);
+        Assert.Empty(Object.FindObjectsOfType<DamageViewEffect>());
     }
 
     [Fact]

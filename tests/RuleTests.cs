@@ -69,6 +69,9 @@ public class RuleTests
         Assert.Null(Commands.Find("Canvas/Menu/Stats/UpgradePrice"));
         km.LevelUp(0);
         Assert.Equal(2, k.Level);
+        km.LevelUp();
+        Assert.Equal(2, k.Level);
+        Assert.Equal(150, CoinManager.coins);
     }
 
     [Fact]
@@ -110,6 +113,10 @@ public class RuleTests
         var saved = KnifeDataList.Load("KnifeData").GetDataByID(1);
         Assert.True(saved.available);
         Assert.Equal(3, saved.level);
+        // A saved knife that the game no longer has is skipped.
+        var list = KnifeDataList.Load("KnifeData");
+        list.data = list.data.Prepend(new KnifeData { id = 7, level = 4, available = true }).ToArray();
+        KnifeDataList.Save(list, "KnifeData");
         Reload();
         km = KnifeManager.activeManager;
         Assert.True(km.knives[1].Available);
