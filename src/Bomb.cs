@@ -31,10 +31,10 @@ public class Bomb : MonoBehaviour
         }
 
         // A boost named boostName must exist in DropManager.
-        bombBoost.OnActivate += BombBoost_OnFinish;
+        bombBoost.OnActivate += BombBoost_OnActivate;
     }
 
-    private void BombBoost_OnFinish(Boost boost)
+    private void BombBoost_OnActivate(Boost boost)
     {
         bombSprite.gameObject.SetActive(true);
         // Starts one world screen height below center and slides to y=0 over countDown seconds.

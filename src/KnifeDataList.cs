@@ -7,13 +7,13 @@ public class KnifeDataList {
     /// <summary>
     /// Stored in PlayerPrefs as JSON under the given key.
     /// </summary>
-    public static void Save(KnifeDataList list, string prefsValue) {
-        PlayerPrefs.SetString(prefsValue, JsonUtility.ToJson(list));
+    public static void Save(KnifeDataList list, string prefsKey) {
+        PlayerPrefs.SetString(prefsKey, JsonUtility.ToJson(list));
     }
 
-    public static KnifeDataList Load(string prefsValue) {
+    public static KnifeDataList Load(string prefsKey) {
         return JsonUtility.FromJson<KnifeDataList>(
-            PlayerPrefs.GetString(prefsValue)
+            PlayerPrefs.GetString(prefsKey)
         );
     }
 

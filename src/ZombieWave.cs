@@ -28,11 +28,11 @@ public class ZombieWave : MonoBehaviour {
 		startSpawnDelay = randomSpawnDelay;
 		Invoke("Spawn", Random.Range(randomSpawnDelay.x, randomSpawnDelay.y));
 
-		level.OnComplete += Current_OnComplete;
-		Current_OnComplete(level.level, level.objective);
+		level.OnComplete += Level_OnComplete;
+		Level_OnComplete(level.level, level.objective);
 	}
 
-	private void Current_OnComplete(int level, int objective)
+	private void Level_OnComplete(int level, int objective)
 	{
 		waveAmount = objective;
 
