@@ -19,7 +19,7 @@ public class AdaptToBanner : MonoBehaviour
             print("Empty Smartbanner height: " + height1);
             // Converts pixels to reference units; 100 px on a 1600 px screen with reference 800
             // gives 50.
-            height = (int)(height1 * ((float)relativeScreenHeight / (float)Screen.height));
+            height = (int)(height1 * ((float)relativeScreenHeight / Screen.height));
             print("Empty Smartbanner relative height: " + height);
         }
         catch (System.Exception)

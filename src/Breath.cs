@@ -23,7 +23,6 @@ public class Breath : MonoBehaviour
         foreach (var item in Zombie.aliveZombies.ToArray())
         {
             if (item == null) continue;
-            var target = item.GetComponent<HitTarget>();
             // Restarting instead of adding keeps one freeze per zombie and resets its timer.
             item.StopCoroutine("Freeze");
             item.StartCoroutine("Freeze");

@@ -49,7 +49,7 @@ public class DropButton : MonoBehaviour, IPointerClickHandler {
     private void Boost_OnUse(Boost boost)
     {
         // Fill runs from 1 down to 0 as the remaining use time counts down.
-        fill.fillAmount = (float)boost.UsingDuration / boost.startUsingDuration;
+        fill.fillAmount = boost.UsingDuration / boost.startUsingDuration;
     }
 
     private void Boost_OnActivate(Boost boost)

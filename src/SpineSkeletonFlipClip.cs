@@ -16,8 +16,7 @@ public class SpineSkeletonFlipClip : PlayableAsset, ITimelineClipAsset
 	public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
 	{
 		// flipX and flipY come from the template set on the clip.
-		var playable = ScriptPlayable<SpineSkeletonFlipBehaviour>.Create(graph, template);
-		return playable;
+		return ScriptPlayable<SpineSkeletonFlipBehaviour>.Create(graph, template);
 	}
 }
 

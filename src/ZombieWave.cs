@@ -92,10 +92,7 @@ public class ZombieWave : MonoBehaviour {
 			// boss.
 			for (int i = Random.Range((int)randomSpawnCount.x, (int)randomSpawnCount.y); i > 0 && waveAmount > 1; i--)
 			{
-				int index = Random.Range(0, maxSpawnNumber);
-
-				Zombie c = samples[index];
-				SpawnZombie(c);
+				SpawnZombie(samples[Random.Range(0, maxSpawnNumber)]);
 			}
 		}
 		// Spawn reschedules even while paused, so spawning resumes afterwards.
