@@ -45,7 +45,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         protected bool loaded;
         // Loads on their way, with the time each comes in.
-        static List<(AdBase ad, float t)> loading = new List<(AdBase, float)>();
+        static List<(AdBase ad, float time)> loading = new List<(AdBase, float)>();
 
         public bool IsLoaded() { return loaded; }
 
@@ -60,7 +60,7 @@ namespace GoogleMobileAds.Api
         internal static void Step()
         {
             for (int i = 0; i < loading.Count; i++)
-                if (loading[i].t <= UnityEngine.Time.time)
+                if (loading[i].time <= UnityEngine.Time.time)
                 {
                     var ad = loading[i].ad;
                     loading.RemoveAt(i--);

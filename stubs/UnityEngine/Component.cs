@@ -37,20 +37,20 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add((this, methodName, Time.time + time));
-        public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.b, this));
-        public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && i.n == methodName);
+        public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.behaviour, this));
+        public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => ReferenceEquals(i.behaviour, this) && i.methodName == methodName);
 
         public Coroutine StartCoroutine(string methodName) => Run(methodName, (IEnumerator)PlayerLoop.Find(GetType(), methodName, 0).Invoke(this, null));
         public Coroutine StartCoroutine(IEnumerator routine) => Run(null, routine);
 
-        Coroutine Run(string n, IEnumerator e)
+        Coroutine Run(string methodName, IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { b = this, n = n, e = e };
+            var c = new Coroutine { behaviour = this, methodName = methodName, routine = routine };
             PlayerLoop.routines.Add(c);
             PlayerLoop.Step(c);
             return c;
@@ -59,10 +59,10 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => Stop(methodName);
         public void StopAllCoroutines() => Stop(null);
 
-        void Stop(string n)
+        void Stop(string methodName)
         {
             foreach (var c in PlayerLoop.routines.ToArray())
-                if (ReferenceEquals(c.b, this) && (n == null || c.n == n))
+                if (ReferenceEquals(c.behaviour, this) && (methodName == null || c.methodName == methodName))
                 {
                     c.done = true;
                     PlayerLoop.routines.Remove(c);

@@ -87,7 +87,7 @@ namespace UnityEngine
         public static string path = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
         static readonly JsonSerializerOptions opts = new JsonSerializerOptions { IncludeFields = true };
         static Data data;
-        static string at;
+        static string loadedPath;
 
         class Data
         {
@@ -96,13 +96,13 @@ namespace UnityEngine
             public Dictionary<string, string> s = new Dictionary<string, string>();
         }
 
-        static Data D
+        static Data Current
         {
             get
             {
-                if (data == null || at != path)
+                if (data == null || loadedPath != path)
                 {
-                    at = path;
+                    loadedPath = path;
                     data = File.Exists(path) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(path), opts) : new Data();
                 }
                 return data;
@@ -116,28 +116,28 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key) => D.i.ContainsKey(key) || D.f.ContainsKey(key) || D.s.ContainsKey(key);
-        public static int GetInt(string key, int defaultValue = 0) => D.i.TryGetValue(key, out var v) ? v : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => D.s.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) => Set(D.i, key, value);
-        public static void SetString(string key, string value) => Set(D.s, key, value);
+        public static bool HasKey(string key) => Current.i.ContainsKey(key) || Current.f.ContainsKey(key) || Current.s.ContainsKey(key);
+        public static int GetInt(string key, int defaultValue = 0) => Current.i.TryGetValue(key, out var v) ? v : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Current.s.TryGetValue(key, out var v) ? v : defaultValue;
+        public static void SetInt(string key, int value) => Set(Current.i, key, value);
+        public static void SetString(string key, string value) => Set(Current.s, key, value);
 
         public static void DeleteKey(string key)
         {
-            D.i.Remove(key);
-            D.f.Remove(key);
-            D.s.Remove(key);
+            Current.i.Remove(key);
+            Current.f.Remove(key);
+            Current.s.Remove(key);
             Save();
         }
 
         public static void DeleteAll()
         {
             data = new Data();
-            at = path;
+            loadedPath = path;
             File.Delete(path);
         }
 
-        public static void Save() => File.WriteAllText(path, JsonSerializer.Serialize(D, opts));
+        public static void Save() => File.WriteAllText(path, JsonSerializer.Serialize(Current, opts));
     }
 
     public static class JsonUtility
@@ -182,18 +182,18 @@ namespace UnityEngine
 
     public sealed class WaitForSeconds : YieldInstruction
     {
-        internal float s;
-        public WaitForSeconds(float seconds) { s = seconds; }
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal MonoBehaviour b;
-        internal string n;
-        internal IEnumerator e;
-        internal Coroutine w;
-        internal int f;
-        internal float t;
+        internal MonoBehaviour behaviour;
+        internal string methodName;
+        internal IEnumerator routine;
+        internal Coroutine waitingFor;
+        internal int frame;
+        internal float resumeTime;
         internal bool done;
     }
 }

@@ -12,9 +12,9 @@ namespace UnityEngine
         internal static int hold, pendingScene = -1;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Component> comps = new List<Component>();
-        internal static List<(MonoBehaviour b, string n, float t)> invokes = new List<(MonoBehaviour, string, float)>();
+        internal static List<(MonoBehaviour behaviour, string methodName, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static List<Coroutine> routines = new List<Coroutine>();
-        internal static List<(Object o, float t)> destroys = new List<(Object, float)>();
+        internal static List<(Object obj, float time)> destroys = new List<(Object, float)>();
         static Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
         const float eps = 1e-4f;
 
@@ -29,19 +29,19 @@ namespace UnityEngine
                 StartNew();
                 foreach (var c in comps.ToArray())
                     if (c.didStart && Live(c)) Send(c, "Update");
-                foreach (var i in invokes.Where(i => i.t <= Time.time + eps).OrderBy(i => i.t).ToList())
-                    if (invokes.Remove(i)) Send(i.b, i.n);
+                foreach (var i in invokes.Where(i => i.time <= Time.time + eps).OrderBy(i => i.time).ToList())
+                    if (invokes.Remove(i)) Send(i.behaviour, i.methodName);
                 foreach (var c in routines.ToArray())
-                    if (!c.done && c.f < Time.frameCount && c.t <= Time.time + eps && (c.w == null || c.w.done)) Step(c);
+                    if (!c.done && c.frame < Time.frameCount && c.resumeTime <= Time.time + eps && (c.waitingFor == null || c.waitingFor.done)) Step(c);
                 DG.Tweening.DOTween.Step(deltaTime);
                 GoogleMobileAds.Api.AdBase.Step();
                 // As in the engine, a script made earlier in the frame starts before the physics step can reach it.
                 StartNew();
                 Physics2D.Step(deltaTime);
                 for (int i = 0; i < destroys.Count; i++)
-                    if (destroys[i].t <= Time.time + eps)
+                    if (destroys[i].time <= Time.time + eps)
                     {
-                        var o = destroys[i].o;
+                        var o = destroys[i].obj;
                         destroys.RemoveAt(i--);
                         DestroyNow(o);
                     }
@@ -95,7 +95,7 @@ namespace UnityEngine
         internal static void Step(Coroutine c)
         {
             bool more = false;
-            try { more = c.e.MoveNext(); }
+            try { more = c.routine.MoveNext(); }
             catch (Exception e) { Console.Out.WriteLine(e); }
             if (c.done) return;
             if (!more)
@@ -104,10 +104,10 @@ namespace UnityEngine
                 routines.Remove(c);
                 return;
             }
-            var y = c.e.Current;
-            c.f = Time.frameCount;
-            c.w = y as Coroutine;
-            c.t = y is WaitForSeconds s ? Time.time + s.s : 0;
+            var y = c.routine.Current;
+            c.frame = Time.frameCount;
+            c.waitingFor = y as Coroutine;
+            c.resumeTime = y is WaitForSeconds s ? Time.time + s.seconds : 0;
         }
 
         internal static void WakeComp(Component c)
