@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// One test per job of DESIGN.md, through the start's scenes and typed commands.
+// One test per job of the game, through the start's scenes and typed commands.
 public class JobTests
 {
     static string Text(string path) => World.Get<Text>(path).text;
